@@ -1,0 +1,56 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class Loading_Screen : MonoBehaviour
+{
+    public Loading_Screen()
+    {
+    }
+
+    /// <summary>
+    /// The flag starts true, so the first Start that runs in the program hides the overlay and
+    /// clears it.
+    /// </summary>
+    static Loading_Screen()
+    {
+        LoadingScreenOn = true;
+    }
+
+    public virtual void Start()
+    {
+        bool gameon = true;
+
+        if (LoadingScreenOn == gameon)
+        {
+            LoadingScreenOn = false;
+            guiTexture.enabled = false;
+        }
+    }
+
+    public virtual void Update()
+    {
+        bool gameon = true;
+
+        // Update re-enables the overlay whenever another script sets the flag true again.
+        if (LoadingScreenOn == gameon)
+            guiTexture.enabled = true;
+    }
+
+    public virtual void OnGUI()
+    {
+        // This picks a fresh random picture on every GUI event, not once per load.
+        int loadingImage = UnityEngine.Random.Range(0, 3);
+
+        if (loadingImage == 0)
+            guiTexture.texture = loadingImage1;
+        else if (loadingImage == 1)
+            guiTexture.texture = loadingImage2;
+        else if (loadingImage == 2)
+            guiTexture.texture = loadingImage3;
+    }
+
+    public virtual void Main()
+    {
+    }
+}

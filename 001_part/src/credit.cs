@@ -1,0 +1,39 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class credit : MonoBehaviour
+{
+    public credit()
+    {
+        buttonWidth = 50;
+        buttonHeight = 50;
+        spacing = 500;
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void OnGUI()
+    {
+        // The area is 100 pixels tall, so a spacing of 500 pushes the button below the visible
+        // area of the layout.
+        GUILayout.BeginArea(new Rect(5, 5, 100, 100));
+        GUILayout.Space(spacing);
+
+        // Tapping the back image loads the scene named "menu".
+        if (GUILayout.Button(backImage, GUILayout.Height(100)))
+            Application.LoadLevel("menu");
+
+        GUILayout.EndArea();
+    }
+
+    public virtual void Main()
+    {
+    }
+}
