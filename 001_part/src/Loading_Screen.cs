@@ -4,6 +4,9 @@ using UnityEngine;
 [Serializable]
 public partial class Loading_Screen : MonoBehaviour
 {
+    public static bool LoadingScreenOn;
+    public Texture2D loadingImage1, loadingImage2, loadingImage3;
+
     public Loading_Screen()
     {
     }

@@ -4,6 +4,11 @@ using UnityEngine;
 [Serializable]
 public partial class MouseOrbitZoom : MonoBehaviour
 {
+    public Transform target;
+    public float distance, xSpeed, ySpeed;
+    public int yMinLimit, yMaxLimit;
+    private float x, y;
+
     public MouseOrbitZoom()
     {
         distance = 10.0f;

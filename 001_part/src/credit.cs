@@ -4,6 +4,9 @@ using UnityEngine;
 [Serializable]
 public partial class credit : MonoBehaviour
 {
+    public Texture2D backImage;
+    public int buttonWidth, buttonHeight, spacing;
+
     public credit()
     {
         buttonWidth = 50;

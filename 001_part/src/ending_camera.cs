@@ -4,6 +4,10 @@ using UnityEngine;
 [Serializable]
 public partial class ending_camera : MonoBehaviour
 {
+    public GUITexture blinkImage;
+    public AudioClip music1, music2;
+    public float myTimer1, myTimer2, myTimer3, zoom, normal, smooth;
+
     public ending_camera()
     {
         myTimer1 = 7;

@@ -4,6 +4,9 @@ using UnityEngine;
 [Serializable]
 public partial class menu_cube : MonoBehaviour
 {
+    private GameObject play_cube, credit_cube, exit_cube;
+    private RaycastHit hit;
+
     public menu_cube()
     {
     }
