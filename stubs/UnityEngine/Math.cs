@@ -92,7 +92,7 @@ namespace UnityEngine
         private static float degrees(float radians)
         {
             float d = radians / Mathf.Deg2Rad % 360;
-            return d < 0 ? d + 360 : d;
+            return d < 0 ? d + 360 : d == 0 ? 0 : d;
         }
 
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
