@@ -187,7 +187,9 @@ public static class Host
         add<TouchManager>(camera);
         add<GameoverHandler>(camera);
         add<QuitHandler>(camera);
-        add<FPSDisplayScript>(camera);
+        // Its own root object: DontDestroyOnLoad keeps the whole object, and the camera's touch and game
+        // over scripts must not live on into the next scene.
+        add<FPSDisplayScript>(make("FPSDisplay", 0, 0, 0));
         make("hand", 0.3f, 0, 0.5f, camera.transform);
 
         GameObject control = make("ControlObject", 0, 0, 0);
@@ -280,10 +282,12 @@ public static class Host
         return camera;
     }
 
+    /// <summary>A whole-screen picture, hidden until its script shows it.</summary>
     private static GUITexture overlay(string name)
     {
         GUITexture picture = add<GUITexture>(make(name, 0, 0, 0));
         picture.pixelInset = new Rect(0, 0, Screen.width, Screen.height);
+        picture.enabled = false;
         return picture;
     }
 

@@ -141,8 +141,9 @@ public class Jobs
     [Fact]
     public void dragTurnsCameraAndWalkingFollows()
     {
-        play("Play!", "wait 0.1", "down 1 700 650", "move 1 925 650", "up 1");
+        play("Play!", "wait 0.1", "down 1 700 650", "move 1 925 600", "up 1");
         Assert.InRange(place("Main Camera").eulerAngles.y, 44.9f, 45.1f);
+        Assert.InRange(place("Main Camera").eulerAngles.x, 9.9f, 10.1f);
         run("down 0 200 300", "move 0 200 400", "wait 1");
         Vector3 position = place("Main_Character").position;
         Assert.InRange(position.x, 1.4f, 1.6f);
