@@ -102,6 +102,8 @@ public class Jobs
         Assert.True(shown("texture background") && shown("texture credit"));
         run("tap 50 670");
         Assert.Equal("menu", Application.loadedLevelName);
+        play("Credit", "wait 0.1", "tap 102 618");
+        Assert.Equal("menu", Application.loadedLevelName);
     }
 
     [Fact]

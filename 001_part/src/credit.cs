@@ -11,7 +11,7 @@ public partial class credit : MonoBehaviour
     {
         buttonWidth = 50;
         buttonHeight = 50;
-        spacing = 500;
+        spacing = 0;
     }
 
     public virtual void Start()
@@ -24,8 +24,8 @@ public partial class credit : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        // The area is 100 pixels tall, so a spacing of 500 pushes the button below the visible
-        // area of the layout.
+        // The area is 100 pixels tall, as tall as the button, so any spacing pushes part of the
+        // button out of it.
         GUILayout.BeginArea(new Rect(5, 5, 100, 100));
         GUILayout.Space(spacing);
 

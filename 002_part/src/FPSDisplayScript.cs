@@ -9,17 +9,17 @@ public class FPSDisplayScript : MonoBehaviour
 
     void Start()
     {
-        timeA = Time.timeSinceLevelLoad;
-        // The display stays alive across scene loads, but timeSinceLevelLoad starts again in each
-        // scene.
+        timeA = Time.time;
+        // The display stays alive across scene loads, so it counts in game time, which a load
+        // doesn't reset.
         DontDestroyOnLoad(this);
     }
 
     void Update()
     {
-        // Counts frames for just over one second of level time; the +1 below adds the frame that
+        // Counts frames for just over one second of game time; the +1 below adds the frame that
         // ends the window.
-        if (Time.timeSinceLevelLoad - timeA <= 1)
+        if (Time.time - timeA <= 1)
         {
             fps++;
         }
@@ -27,7 +27,7 @@ public class FPSDisplayScript : MonoBehaviour
         else
         {
             lastFPS = fps + 1;
-            timeA = Time.timeSinceLevelLoad;
+            timeA = Time.time;
             fps = 0;
         }
     }
