@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public static float deltaTime => Engine.FRAME_TIME;
         public static float time { get; internal set; }
-        public static float timeSinceLevelLoad { get; internal set; }
     }
 
     public static class Screen
