@@ -86,13 +86,13 @@ public class MatchController : MonoBehaviour {
                 decreaseMatchBrightness();
 
                 // 성냥이 꺼지는 순간 재점화 시작   
-                useMathch();
+                useMatch();
             }
             else
             {
-                // With no matches in hand useMathch does nothing, so this branch runs every half
+                // With no matches in hand useMatch does nothing, so this branch runs every half
                 // second at brightness 0 until a match is picked up.
-                useMathch();
+                useMatch();
             }
 
             lastRepeatTime = Time.time;
@@ -111,7 +111,7 @@ public class MatchController : MonoBehaviour {
     /// Does nothing while a relight is running or no match is held; otherwise it spends one match
     /// and turns the light off for TORCH_RELOAD_TIME seconds.
     /// </summary>
-    public void useMathch()
+    public void useMatch()
     {
         if (!reloadEnabled)
         {

@@ -129,7 +129,7 @@ public class TouchManager : MonoBehaviour {
         {
             matchFinger = touch.fingerId;
             matchController.useMatchBtn.color = matchController.useMatchTouchColor;
-            matchController.useMathch();
+            matchController.useMatch();
             return;
         }
 
