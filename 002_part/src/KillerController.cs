@@ -103,11 +103,11 @@ public class KillerController : MonoBehaviour {
 
     private void setChaseLevel()
     {
-        int currnetMatchBrightness = matchController.getCurrentMatchBrightness();
+        int currentMatchBrightness = matchController.getCurrentMatchBrightness();
 
         // Brightness runs from 100 down to 0 and drops 1 every half second, so the fast speed
         // starts about 48 seconds after each light.
-        if (currnetMatchBrightness >= 4)
+        if (currentMatchBrightness >= 4)
         {
             chaseLevel = 1;
             velocity = 1.5f;
