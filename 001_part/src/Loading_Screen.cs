@@ -22,9 +22,7 @@ public partial class Loading_Screen : MonoBehaviour
 
     public virtual void Start()
     {
-        bool gameon = true;
-
-        if (LoadingScreenOn == gameon)
+        if (LoadingScreenOn)
         {
             LoadingScreenOn = false;
             guiTexture.enabled = false;
@@ -33,10 +31,8 @@ public partial class Loading_Screen : MonoBehaviour
 
     public virtual void Update()
     {
-        bool gameon = true;
-
         // Update re-enables the overlay whenever another script sets the flag true again.
-        if (LoadingScreenOn == gameon)
+        if (LoadingScreenOn)
             guiTexture.enabled = true;
     }
 

@@ -26,10 +26,10 @@ public class ClueController : MonoBehaviour {
     void Awake()
     {
         clueBarPad = GameObject.Find("clueBarPad").GetComponent<GUITexture>();
-        clueBase[0] = GameObject.Find("clueBase0").GetComponent<GUITexture>() as GUITexture;
-        clueBase[1] = GameObject.Find("clueBase1").GetComponent<GUITexture>() as GUITexture;
-        clueBase[2] = GameObject.Find("clueBase2").GetComponent<GUITexture>() as GUITexture;
-        clueBase[3] = GameObject.Find("clueBase3").GetComponent<GUITexture>() as GUITexture;
+        clueBase[0] = GameObject.Find("clueBase0").GetComponent<GUITexture>();
+        clueBase[1] = GameObject.Find("clueBase1").GetComponent<GUITexture>();
+        clueBase[2] = GameObject.Find("clueBase2").GetComponent<GUITexture>();
+        clueBase[3] = GameObject.Find("clueBase3").GetComponent<GUITexture>();
 
         // The bar covers the right third of the screen, and its height is width / 13.5; on a 1080
         // pixel wide screen that is x = 720, w = 360, h = 80.

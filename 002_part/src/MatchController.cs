@@ -40,8 +40,8 @@ public class MatchController : MonoBehaviour {
 	
 	void Awake()
     {
-		useMatchBtn = GameObject.Find("useMatch").GetComponent<GUITexture>() as GUITexture;
-		matchNumber = GameObject.Find("matchNumber").GetComponent<GUIText>() as GUIText;
+		useMatchBtn = GameObject.Find("useMatch").GetComponent<GUITexture>();
+		matchNumber = GameObject.Find("matchNumber").GetComponent<GUIText>();
 		
 		Rect buttonRect = new Rect(
             0,

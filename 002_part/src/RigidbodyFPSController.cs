@@ -162,8 +162,7 @@ public class RigidbodyFPSController : MonoBehaviour {
 
     void setVelocity()
     {
-        Vector2 v = default(Vector2);
-        v = touchManager.getJoystickPosition();
+        Vector2 v = touchManager.getJoystickPosition();
 
         // The camera direction is flattened to the ground plane before it is normalised, so
         // looking up or down does not change the walking speed.
