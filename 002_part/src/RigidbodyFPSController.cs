@@ -63,7 +63,7 @@ public class RigidbodyFPSController : MonoBehaviour {
 
     void Update()
     {
-        float posFix = hand.transform.localPosition.y;
+        float handHeight = hand.transform.localPosition.y;
 
         // While the joystick reports a double touch the hand rises at HAND_TRANS_SPEED units per
         // second and then snaps to exactly MAX_HAND_POS.
@@ -73,7 +73,7 @@ public class RigidbodyFPSController : MonoBehaviour {
             {
                 // When the next step would reach 0.2 the hand snaps to MAX_HAND_POS instead of
                 // moving past it.
-                if (posFix + HAND_TRANS_SPEED * Time.deltaTime < MAX_HAND_POS)
+                if (handHeight + HAND_TRANS_SPEED * Time.deltaTime < MAX_HAND_POS)
                 {
                     hand.transform.Translate(0, HAND_TRANS_SPEED * Time.deltaTime, 0);
                     handanim = true;
@@ -94,9 +94,9 @@ public class RigidbodyFPSController : MonoBehaviour {
         {
             if (handState || handanim)
             {
-                // On the way down the last step can take y below 0; the next frame sees that and
-                // snaps it to exactly 0.
-                if (posFix > 0)
+                // On the way down the last step can take y below MIN_HAND_POS; the next frame sees
+                // that and snaps it to exactly MIN_HAND_POS.
+                if (handHeight > MIN_HAND_POS)
                 {
                     hand.transform.Translate(0, -HAND_TRANS_SPEED * Time.deltaTime, 0);
                     handanim = true;
@@ -104,7 +104,7 @@ public class RigidbodyFPSController : MonoBehaviour {
                 else if (handanim)
                 {
                     Vector3 tempVector = hand.transform.localPosition;
-                    tempVector.y = 0;
+                    tempVector.y = MIN_HAND_POS;
                     hand.transform.localPosition = tempVector;
 
                     handState = false;
