@@ -39,32 +39,32 @@ public class ClueController : MonoBehaviour {
             (float)(Screen.width / 3.0),
             (float)(Screen.width / 13.5));
         clueBarPad.pixelInset = barPadRect;
-        Color packColor = clueBarPad.color;
-        packColor.a = 0.3f;
-        packColor.r = 0.2f;
-        packColor.g = 0.2f;
-        packColor.b = 0.2f;
-        clueBarPad.color = packColor;
+        Color padColor = clueBarPad.color;
+        padColor.a = 0.3f;
+        padColor.r = 0.2f;
+        padColor.g = 0.2f;
+        padColor.b = 0.2f;
+        clueBarPad.color = padColor;
 
         for (int i = 0; i < 4; i++)
         {
             // Slots are 7/81 of the width apart, one slot (width / 13.5 = 6/81) plus a gap of
             // 1/81; at 1080 pixels they start 93.3 pixels apart and are 80 pixels wide.
-            float tempY = i * 7 * Screen.width / 81.0f;
+            float slotOffset = i * 7 * Screen.width / 81.0f;
 
             Rect clueBaseRect = new Rect(
-                (float)(2.0 * Screen.width / 3.0 + tempY),
+                (float)(2.0 * Screen.width / 3.0 + slotOffset),
                 0,
                 (float)(Screen.width / 13.5),
                 (float)(Screen.width / 13.5));
             clueBase[i].pixelInset = clueBaseRect;
-            clueBase[i].color = packColor;
+            clueBase[i].color = padColor;
         }
 
         // The highlight keeps the 0.3 alpha and grey green and blue and raises only red, so taken
         // clues show as a dim red.
-        packColor.r = 1.0f;
-        clueHighlightColor = packColor;
+        padColor.r = 1.0f;
+        clueHighlightColor = padColor;
     }
 	
 	/// <summary>
