@@ -41,7 +41,7 @@ public class GameoverHandler : MonoBehaviour {
         if (!show)
         {
             show = true;
-            touchManager.setState(3);
+            touchManager.setState(TouchManager.STATE_GAMEOVER);
             AudioListener.pause = true;
             audio.clip = gameoverSound;
             audio.ignoreListenerPause = true;

@@ -26,8 +26,8 @@ public class QuitHandler : MonoBehaviour {
         if (GUILayout.Button(resumeImage, GUILayout.Height(250f)))
         {
             show = false;
-            // Resume sets the touch state back to 0.
-            touchManager.setState(0);
+            // Resume sets the touch state back to playing.
+            touchManager.setState(TouchManager.STATE_PLAY);
         }
         if (GUILayout.Button(quitImage, GUILayout.Height(250f)))
         {
@@ -36,7 +36,7 @@ public class QuitHandler : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only shows the window; the touch state is set back to 0 when Resume is pressed there.
+    /// Only shows the window; the touch state is set back to playing when Resume is pressed there.
     /// </summary>
     public void showPopup()
     {

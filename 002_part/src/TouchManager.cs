@@ -9,10 +9,10 @@ using UnityEngine;
 public class TouchManager : MonoBehaviour {
 
     // 0 playing, 1 quit window open, 2 clue popup open, 3 game over
-    private const int STATE_PLAY = 0;
+    public const int STATE_PLAY = 0;
     private const int STATE_QUIT = 1;
     private const int STATE_CLUE = 2;
-    private const int STATE_GAMEOVER = 3;
+    public const int STATE_GAMEOVER = 3;
 
     private const float JOYSTICK_RADIUS = 100.0f;
     private const float DOUBLE_TOUCH_TIME = 0.3f;
