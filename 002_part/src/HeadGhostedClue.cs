@@ -12,14 +12,14 @@ public class HeadGhostedClue : ClueObject {
     public GameObject renderObject4;
     public AudioClip startleSound;
 
-    private HeadGhost headGhost;
+    private HeadGhostEvent headGhostEvent;
     private LastDoorObject lastDoorObject;
 
     void Awake()
     {
-        // This is the nested HeadGhost below, used only as a one-time flag and never as a scene
-        // component.
-        headGhost = new HeadGhost();
+        // This is the nested HeadGhostEvent below, used only as a one-time flag and never as a
+        // scene component.
+        headGhostEvent = new HeadGhostEvent();
         renderObject1.renderer.enabled = false;
         renderObject2.renderer.enabled = false;
         renderObject3.renderer.enabled = false;
@@ -36,7 +36,7 @@ public class HeadGhostedClue : ClueObject {
 
         // The flag is spent on the first touch, so the four objects appear and the head falls only
         // once.
-        if (headGhost.checkCondition())
+        if (headGhostEvent.checkCondition())
         {
             renderObject1.renderer.enabled = true;
             renderObject2.renderer.enabled = true;
@@ -44,7 +44,7 @@ public class HeadGhostedClue : ClueObject {
             renderObject4.renderer.enabled = true;
 
             headGhostObject.rigidbody.useGravity = true;
-            headGhost.activeEvent();
+            headGhostEvent.activeEvent();
 
             audio.PlayOneShot(startleSound);
         }
@@ -53,7 +53,7 @@ public class HeadGhostedClue : ClueObject {
         lastDoorObject.setAlive();
     }
 
-    public class HeadGhost : HorrorEventObject
+    public class HeadGhostEvent : HorrorEventObject
     {
         private bool available = true;
         public override void activeEvent()
