@@ -7,10 +7,6 @@ public partial class Loading_Screen : MonoBehaviour
     public static bool LoadingScreenOn;
     public Texture2D loadingImage1, loadingImage2, loadingImage3;
 
-    public Loading_Screen()
-    {
-    }
-
     /// <summary>
     /// The flag starts true, so the first Start that runs in the program hides the overlay and
     /// clears it.
@@ -47,9 +43,5 @@ public partial class Loading_Screen : MonoBehaviour
             guiTexture.texture = loadingImage2;
         else if (loadingImage == 2)
             guiTexture.texture = loadingImage3;
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -66,8 +66,4 @@ public partial class MouseOrbitZoom : MonoBehaviour
             angle -= 360;
         return Mathf.Clamp(angle, min, max);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -35,8 +35,4 @@ public partial class credit : MonoBehaviour
 
         GUILayout.EndArea();
     }
-
-    public virtual void Main()
-    {
-    }
 }

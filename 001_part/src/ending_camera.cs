@@ -174,8 +174,4 @@ public partial class ending_camera : MonoBehaviour
         if (myTimer3 < 0)
             Application.LoadLevel("menu");
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -7,10 +7,6 @@ public partial class menu_cube : MonoBehaviour
     private GameObject play_cube, credit_cube, exit_cube;
     private RaycastHit hit;
 
-    public menu_cube()
-    {
-    }
-
     public virtual void Start()
     {
         play_cube = GameObject.Find("play_cube");
@@ -56,9 +52,5 @@ public partial class menu_cube : MonoBehaviour
                 }
             }
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }
