@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class FPSDisplayScript : MonoBehaviour
 {
-    private float timeA;
+    private float windowStartTime;
     public int fps;
     public int lastFPS;
     public GUIStyle textStyle;
 
     void Start()
     {
-        timeA = Time.time;
+        windowStartTime = Time.time;
         // The display stays alive across scene loads, so it counts in game time, which a load
         // doesn't reset.
         DontDestroyOnLoad(this);
@@ -19,7 +19,7 @@ public class FPSDisplayScript : MonoBehaviour
     {
         // Counts frames for just over one second of game time; the +1 below adds the frame that
         // ends the window.
-        if (Time.time - timeA <= 1)
+        if (Time.time - windowStartTime <= 1)
         {
             fps++;
         }
@@ -27,7 +27,7 @@ public class FPSDisplayScript : MonoBehaviour
         else
         {
             lastFPS = fps + 1;
-            timeA = Time.time;
+            windowStartTime = Time.time;
             fps = 0;
         }
     }
